@@ -1,0 +1,8 @@
+using UnityEngine;
+[System.Serializable]
+public class CraftRecipe 
+{
+	public string RecipeName = string.Empty;
+	public ItemStack ItemToCraft;
+	public ItemStack[] RequieresItems;
+}
