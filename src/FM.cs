@@ -252,6 +252,7 @@ public class FM : MonoBehaviour
 	/// </summary>
 	public static void SetOption(string OptionName, string Wert)
 	{
+		CreateMapPath ();
 		string filename = appdatapath + "/settings.txt";
 		if (System.IO.File.Exists(filename))
 		{

@@ -27,6 +27,9 @@ public class World : MonoBehaviour {
     private void Awake()
     {
         currentworld = this;
+        // The view distance saved by the menu, in chunks.
+        if (FM.GetOption("sight") != string.Empty)
+            viewRange = int.Parse(FM.GetOption("sight")) * chunkWidth;
         if (Network.isClient)
         {
             //Multiplayer
