@@ -32,26 +32,33 @@ static class Run
 		Screen.lockCursor = false;
 		Network.isClient = false;
 		Engine.quit = false;
-		return Host.Start();
+		return Checked(Host.Start());
 	}
 
 	/// <summary>Past the splash to the main menu.</summary>
 	public static string Menu(bool keepSave = false)
 	{
 		Start(keepSave);
-		Host.Do("key Space");
-		return Host.Do("wait 0");
+		Do("key Space");
+		return Do("wait 0");
 	}
 
 	/// <summary>Into the game, with the chunks around the player generated.</summary>
 	public static string Game(bool keepSave = false)
 	{
 		Menu(keepSave);
-		Host.Do("click " + (FM.HasSeedFile() ? "Fortsetzen" : "Spiel starten"));
-		return Host.Do("wait 2");
+		Do("click " + (FM.HasSeedFile() ? "Fortsetzen" : "Spiel starten"));
+		return Do("wait 2");
 	}
 
-	public static string Do(string command) { return Host.Do(command); }
+	public static string Do(string command) { return Checked(Host.Do(command)); }
+
+	/// <summary>A script's exception is logged by the engine, as in Unity; here it fails the test.</summary>
+	static string Checked(string output)
+	{
+		Assert.DoesNotContain("exception in", output);
+		return output;
+	}
 
 	public static string File(string name) { return Directory.GetFiles(Save, name, SearchOption.AllDirectories)[0]; }
 
