@@ -38,7 +38,8 @@ namespace UnityEngine
 			}
 			scripts.ForEach(s => s.Send("Update"));
 			scripts.ForEach(s => s.StepCoroutines());
-			objects.ToList().SelectMany(g => g.components).ToList().ForEach(c => c.Tick());
+			foreach (Component component in Object.FindObjectsOfType<Component>())
+				component.Tick();
 			controls.Clear();
 			scripts.ForEach(DrawGUI);
 			// A click or key is an event of its own; the repaint after it draws what it changed.
@@ -81,7 +82,7 @@ namespace UnityEngine
 
 		internal static List<MonoBehaviour> Scripts()
 		{
-			return objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return Object.FindObjectsOfType<MonoBehaviour>().ToList();
 		}
 
 		private static void Kill(Object obj)
