@@ -57,7 +57,7 @@ namespace UnityEngine
 		public static void Quit() { Engine.quitting = true; }
 	}
 
-	public enum KeyCode { None, Space, Return, Escape, LeftShift, S }
+	public enum KeyCode { None, Space, Escape, LeftShift, S }
 
 	/// <summary>What the host holds is down for one frame.</summary>
 	public static class Input
