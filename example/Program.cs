@@ -45,15 +45,18 @@ public static class Host
 				Input.Hold(words[1].Split('+').Select(Enum.Parse<KeyCode>));
 				break;
 			case "click":
-				if (words.Length == 1)
-					Input.Click();
-				else
-					Engine.target = Find(rest);
-				break;
 			case "slide":
 			case "type":
-				Engine.target = Find(words[1]);
+				if (words.Length == 1)
+				{
+					Input.Click();
+					break;
+				}
+				string control = words[0] == "click" ? rest : words[1];
+				Engine.target = Find(control);
 				Engine.value = string.Join(" ", words.Skip(2));
+				if (Engine.target == -1)
+					return "no such control: " + control + "\n";
 				break;
 			case "goto":
 				player.position = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
@@ -76,8 +79,6 @@ public static class Host
 			default:
 				return "unknown command: " + words[0] + "\n";
 		}
-		if (Engine.target == -1 && words.Length > 1 && (words[0] == "click" || words[0] == "slide" || words[0] == "type"))
-			return "no such control: " + rest + "\n";
 		for (int i = 0; i < frames && !Engine.quit; i++)
 			Engine.Frame();
 		return Report();
