@@ -70,7 +70,6 @@ public class DroppedItem : MonoBehaviour
 				if (Vector3.Distance(transform.position, Player.transform.position) <= 1.5f)
 				{
 				int itemcount = 0;
-				PlayerIO.currentPlayerIO.GetComponent<AudioSource>().PlayOneShot(PlayerIO.currentPlayerIO.GameSounds[1].File);
 					// Adds one at a time, so a full inventory takes what fits and the rest stays
 					// on the ground.
 					for (int i = 0; i < ItemInfo.Amount; i++)
@@ -80,6 +79,8 @@ public class DroppedItem : MonoBehaviour
 							itemcount++;
 						}
 					}
+				if (itemcount > 0)
+					PlayerIO.currentPlayerIO.GetComponent<AudioSource>().PlayOneShot(PlayerIO.currentPlayerIO.GameSounds[1].File);
 				if (itemcount == ItemInfo.Amount)
 				{
 					Destroy(gameObject);

@@ -351,19 +351,21 @@ public class MainMenu : MonoBehaviour {
 				GetComponent<AudioSource> ().Play ();
 			} else {
 				GetComponent<AudioSource> ().Pause ();
+				// OnGUI runs for several events a frame; the timeline advances on the repaint alone.
+				float step = Event.current.type == EventType.Repaint ? Time.deltaTime : 0;
 				// Splash timeline: for 0–4.5 s alpha rises at fadeSpeed per second (0.45 by 4.5 s
 				// with 0.1). It then falls at double rate until 6 s, rises at double rate until
 				// 7.5 s, and falls again. At 10 s the menu is shown.
 				if (wait >= 4.5f) {
 					if (wait >= 6f && wait <= 7.5f) {
-						alpha -= fadeDir * fadeSpeed * (Time.deltaTime*2);
+						alpha -= fadeDir * fadeSpeed * (step*2);
 						alpha = Mathf.Clamp01 (alpha);
 					} else {
-						alpha += fadeDir * fadeSpeed * (Time.deltaTime*2);
+						alpha += fadeDir * fadeSpeed * (step*2);
 						alpha = Mathf.Clamp01 (alpha);
 					}
 				} else {
-					alpha -= fadeDir * fadeSpeed * Time.deltaTime;
+					alpha -= fadeDir * fadeSpeed * step;
 					alpha = Mathf.Clamp01 (alpha);
 				}
 				GUI.color = new Color (GUI.color.r, GUI.color.g, GUI.color.b, alpha);		
@@ -375,7 +377,7 @@ public class MainMenu : MonoBehaviour {
 					GetComponent<AudioSource> ().Play ();
 					return;
 				}
-				wait += Time.deltaTime;
+				wait += step;
 			}
 		}
 	}

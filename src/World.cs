@@ -110,11 +110,14 @@ public class World : MonoBehaviour {
             }
             Destroy(Chunk.chunks[chunkIndex].gameObject);
             Chunk.chunks.Remove(Chunk.chunks[chunkIndex]);
+            // The next chunk has moved into this index.
+            chunkIndex--;
         }
 
-        for (float x = transform.position.x - viewRange; x < transform.position.x + viewRange; x += chunkWidth)
+        // One step past the range, so the cell that holds the far edge is sampled too.
+        for (float x = transform.position.x - viewRange; x < transform.position.x + viewRange + chunkWidth; x += chunkWidth)
         {
-            for (float z = transform.position.z - viewRange; z < transform.position.z + viewRange; z += chunkWidth)
+            for (float z = transform.position.z - viewRange; z < transform.position.z + viewRange + chunkWidth; z += chunkWidth)
             {
                 Vector3 pos = new Vector3(x, 0, z);
                 // Snaps to the chunk grid; Floor keeps negatives correct, e.g. x = -7 with width

@@ -25,8 +25,10 @@ public class GameTests
 		Game();
 		int seed = World.currentworld.seed;
 		Assert.Equal(seed, FM.LoadSeed());
-		Assert.Equal(new[] { "Chunk (-1,-1)", "Chunk (-1,0)", "Chunk (0,-1)", "Chunk (0,0)" }, Chunk.chunks.Select(c => c.name).OrderBy(n => n));
-		Assert.Equal(4, Directory.GetFiles(Path.GetDirectoryName(File("Chunk (0,0).ChunkDat"))).Length);
+		// Every chunk whose corner lies within the view range of 30, on both sides of the origin.
+		Assert.Equal(9, Chunk.chunks.Count);
+		Assert.NotNull(Chunk.FindChunk(new Vector3(20, 0, 20)));
+		Assert.Equal(9, Directory.GetFiles(Path.GetDirectoryName(File("Chunk (0,0).ChunkDat"))).Length);
 		byte[] map = Chunk.FindChunk(Vector3.zero).map.Cast<byte>().ToArray();
 		Assert.Contains((byte)0, map);
 		Assert.Contains((byte)1, map);
@@ -90,7 +92,7 @@ public class GameTests
 		for (int i = 0; i < 25; i++)
 			Player.Inventory[i] = new ItemStack { ItemId = i + 1, Amount = 1 };
 		Player.DropItem(300, 2, 0, null, new Vector3(10, 1, 11));
-		Do("wait 3");
+		Assert.DoesNotContain("sound pickup", Do("wait 3"));
 		Assert.Equal(2, GameObject.Find("DroppedItem(Clone)").GetComponent<DroppedItem>().ItemInfo.Amount);
 		Do("wait 596");
 		Assert.NotNull(GameObject.Find("DroppedItem(Clone)"));

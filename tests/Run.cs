@@ -48,7 +48,7 @@ static class Run
 	{
 		Menu(keepSave);
 		Do("click " + (FM.HasSeedFile() ? "Fortsetzen" : "Spiel starten"));
-		return Do("wait 2");
+		return Do("wait 4");
 	}
 
 	public static string Do(string command) { return Checked(Host.Do(command)); }

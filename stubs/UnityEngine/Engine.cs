@@ -41,11 +41,13 @@ namespace UnityEngine
 			foreach (Component component in Object.FindObjectsOfType<Component>())
 				component.Tick();
 			controls.Clear();
+			Event.current.type = target != -1 || Input.GetMouseButtonDown(0) ? EventType.MouseDown : Input.anyKeyDown ? EventType.KeyDown : EventType.Repaint;
 			scripts.ForEach(DrawGUI);
 			// A click or key is an event of its own; the repaint after it draws what it changed.
 			if (target != -1 || Input.anyKeyDown)
 			{
 				target = -1;
+				Event.current.type = EventType.Repaint;
 				controls.Clear();
 				scripts.ForEach(DrawGUI);
 			}

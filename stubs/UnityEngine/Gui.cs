@@ -74,6 +74,15 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 	}
 
+	public enum EventType { MouseDown, KeyDown, Repaint }
+
+	/// <summary>The event that OnGUI runs for: a frame's click or key, then the repaint.</summary>
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type;
+	}
+
 	public class GUIStyle
 	{
 		public string name;
