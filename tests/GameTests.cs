@@ -26,8 +26,8 @@ public class GameTests
 		int seed = World.currentworld.seed;
 		Assert.Equal(seed, FM.LoadSeed());
 		// Every chunk whose corner lies within the view range of 30, on both sides of the origin.
-		Assert.Equal(9, Chunk.chunks.Count);
-		Assert.NotNull(Chunk.FindChunk(new Vector3(20, 0, 20)));
+		string[] around = (from x in new[] { -1, 0, 1 } from z in new[] { -1, 0, 1 } select "Chunk (" + x + "," + z + ")").ToArray();
+		Assert.Equal(around.OrderBy(n => n), Chunk.chunks.Select(c => c.name).OrderBy(n => n));
 		Assert.Equal(9, Directory.GetFiles(Path.GetDirectoryName(File("Chunk (0,0).ChunkDat"))).Length);
 		byte[] map = Chunk.FindChunk(Vector3.zero).map.Cast<byte>().ToArray();
 		Assert.Contains((byte)0, map);
