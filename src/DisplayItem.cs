@@ -55,9 +55,9 @@ public class DisplayItem : MonoBehaviour
 			// offset (0, 0.875).
 			float itemy = RoundFloatDown (itemid / 16f);
 			float itemx = itemid - itemy * 16 - 1;
-			float finaly = Mathf.Abs(0.0625f*itemx);
-			float finalx = Mathf.Abs(1 - 0.0625f * (RoundFloatDown(itemid / 16f) + 1));
-			rend.material.SetTextureOffset ("_MainTex", new Vector2 (finaly, finalx));
+			float finalx = Mathf.Abs(0.0625f*itemx);
+			float finaly = Mathf.Abs(1 - 0.0625f * (RoundFloatDown(itemid / 16f) + 1));
+			rend.material.SetTextureOffset ("_MainTex", new Vector2 (finalx, finaly));
 			item.gameObject.layer = 10;
 		}
 		else

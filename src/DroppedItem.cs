@@ -43,9 +43,9 @@ public class DroppedItem : MonoBehaviour
 		}
 		float itemy = DisplayItem.RoundFloatDown (itemid / 16f);
 		float itemx = itemid - itemy * 16 - 1;
-		float finaly = Mathf.Abs (0.0625f * itemx);
-		float finalx = Mathf.Abs(1 - 0.0625f * (DisplayItem.RoundFloatDown(itemid / 16f) + 1));
-		rend.material.SetTextureOffset ("_MainTex", new Vector2 (finaly, finalx));
+		float finalx = Mathf.Abs (0.0625f * itemx);
+		float finaly = Mathf.Abs(1 - 0.0625f * (DisplayItem.RoundFloatDown(itemid / 16f) + 1));
+		rend.material.SetTextureOffset ("_MainTex", new Vector2 (finalx, finaly));
 		// Layer 2 keeps drops from colliding with the player and with each other.
 		gameObject.layer = 2;
 		Physics.IgnoreCollision (gameObject.collider, GameObject.Find("PlayerObj").collider);
