@@ -7,7 +7,7 @@ public class DroppedItem : MonoBehaviour
 	public Texture BlockGrid;
 	public Texture ItemGrid;
 	// Use this for initialization
-	private float isLaying;
+	private float layingTime;
 	void Start () 
 	{
 		// An empty stack destroys itself; the setup below still runs in the same frame.
@@ -65,7 +65,7 @@ public class DroppedItem : MonoBehaviour
 			con.Move(new Vector3(0, -4*Time.deltaTime, 0));
 			// Can only be picked up after two seconds on the ground, so a new drop is not taken
 			// back at once.
-			if (isLaying >= 2)
+			if (layingTime >= 2)
 			{
 				if (Vector3.Distance(transform.position, Player.transform.position) <= 1.5f)
 				{
@@ -92,7 +92,7 @@ public class DroppedItem : MonoBehaviour
 				}
 			}
 			// Despawns after 600 seconds of unpaused time.
-			if (isLaying >= 600)
+			if (layingTime >= 600)
 			{
 				Destroy(gameObject);
 			}
@@ -101,7 +101,7 @@ public class DroppedItem : MonoBehaviour
 			{
 				transform.position = new Vector3(transform.position.x, 150, transform.position.z);
 			}
-			isLaying += Time.deltaTime;
+			layingTime += Time.deltaTime;
 		}
 	}
 }
