@@ -178,14 +178,14 @@ public class FM : MonoBehaviour
 			for (int i = 0; i < lines.Length; i++)
 			{
 				// Uses the first line with three parts; without a file the default is 0, 300, 0.
-				string[] Itemdata = lines [i].Split ("|" [0]);
-				Vector3 stack = new Vector3();
-				if (Itemdata.Length == 3)
+				string[] posdata = lines [i].Split ("|" [0]);
+				Vector3 pos = new Vector3();
+				if (posdata.Length == 3)
 				{
-					stack.x = float.Parse(Itemdata[0]);
-					stack.y = float.Parse(Itemdata[1]);
-					stack.z = float.Parse(Itemdata[2]);
-					return stack;
+					pos.x = float.Parse(posdata[0]);
+					pos.y = float.Parse(posdata[1]);
+					pos.z = float.Parse(posdata[2]);
+					return pos;
 				}
 			}
 		}
