@@ -259,7 +259,7 @@ public class FM : MonoBehaviour
 			string[] lines = System.IO.File.ReadAllLines(filename);
 
 			lines = RemoveEmptyLines(lines);
-			bool SetNormal = false;
+			bool Replaced = false;
 			for (int i = 0; i < lines.Length; i++)
 			{
 				// Matches by substring, so every line containing Name= is replaced; a name that is
@@ -267,10 +267,10 @@ public class FM : MonoBehaviour
 				if (lines[i].Contains(OptionName+"="))
 				{
 					lines[i] = OptionName+"="+Wert;
-					SetNormal = true;
+					Replaced = true;
 				}
 			}
-			if (SetNormal == false)
+			if (Replaced == false)
 			{
 				string[] clines = new string[lines.Length + 1];
 				for (int i = 0; i < lines.Length; i++)
